@@ -104,6 +104,7 @@ public class GameManager : Manager
 		CancelInvoke();
 
 		_kickPower = kickPower;
+		_delay = delay;
 
 		InvokeRepeating("Spawn", 0, _delay);
 	}
