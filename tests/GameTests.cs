@@ -25,8 +25,11 @@ public class GameTests
 
 	static string WhenInMouth(TYPE type, string command = "PressedScreen")
 	{
-		while (!GameManager._instance._enemyInMouth)
+		for (int frame = 0; !GameManager._instance._enemyInMouth; frame++)
+		{
+			Assert.True(frame < 500);
 			Engine.Frame();
+		}
 		Sacrifices().Last().Type = type;
 		return Run(command);
 	}
