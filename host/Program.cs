@@ -1,4 +1,4 @@
-// The start: builds the scenes and prefabs, runs frames, turns typed commands into taps and presses.
+// The start: builds the scenes and prefabs, runs frames, reads typed commands.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -84,7 +84,8 @@ public class GameTests
 		Assert.Single(Sacrifices());
 		Run("wait 0.2");
 		Assert.Equal(2, Sacrifices().Length);
-		Run("wait 27");
+		for (int i = 0; i < 9; i++)
+			WhenInMouth(TYPE.TOURIST, "wait 2");
 		Assert.True(first == null);
 	}
 
@@ -135,6 +136,7 @@ public class GameTests
 		Game();
 		WhenInMouth(TYPE.FATTY);
 		Assert.Contains("GameOverMenu, FinalScore 2, HighScore 2", Taps(3));
+		Assert.Equal(Run("wait 0"), Run("PressedScreen", "wait 3"));
 		Run("Restart", "wait 0");
 		Assert.Contains("FinalScore 0, HighScore 2", Taps(3));
 	}

@@ -15,7 +15,7 @@ public static class Engine
 
 	static T[] All<T>() => _scene.Where(g => g.activeInHierarchy).SelectMany(g => g._components).OfType<T>().ToArray();
 
-	// 0.02 s of scaled time; a decimal, so that waits end on exact frames.
+	// Time is a decimal, so that waits end on exact frames.
 	public static void Frame()
 	{
 		float deltaTime = 0.02f * Time.timeScale;
@@ -79,7 +79,6 @@ public class Object
 	}
 }
 
-// What Resources.Load returns.
 public class Prefab : Object
 {
 	internal Func<GameObject> _make;
@@ -171,7 +170,6 @@ public class MonoBehaviour : Component
 	internal bool _started;
 	internal List<IEnumerator> _invokes = new(), _coroutines = new();
 
-	// An exception is logged and the frame goes on.
 	internal object Send(string methodName, params object[] args)
 	{
 		try
@@ -262,9 +260,7 @@ public static class Debug
 
 public static class Random
 {
-	static System.Random _random = new();
-
-	public static int Range(int min, int max) => _random.Next(min, max);
+	public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
 }
 
 // Kept in a file from one run to the next.

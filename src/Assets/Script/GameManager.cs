@@ -209,6 +209,8 @@ public class GameManager : Manager
 
 	public void GoToGameOver()
 	{
+		_isPaused = true;
+		Time.timeScale = 0;
 		_pauseButton.SetActive(false);
 		_gameOverMenu.SetActive(true);
 
