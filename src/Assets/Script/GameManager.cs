@@ -52,7 +52,7 @@ public class GameManager : Manager
 
 		Sacrifice.OnMouthEvent += EnemyInMouth;
 
-		InvokeRepeating("Spawn", 0, 3);
+		InvokeRepeating("Spawn", 0, _delay);
 	}
 
 	void EnemyInMouth(bool state)
