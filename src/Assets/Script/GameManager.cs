@@ -214,15 +214,14 @@ public class GameManager : Manager
 		_pauseButton.SetActive(false);
 		_gameOverMenu.SetActive(true);
 
-		int actualScore = _scoreValue;
 		int highScore = PlayerPrefs.GetInt("HIGHSCORE", 0);
 		
 		_finalScore.text = _scoreValue.ToString();
 
-        if(actualScore > highScore)
+        if(_scoreValue > highScore)
         {
-            PlayerPrefs.SetInt("HIGHSCORE", actualScore);
-			_highScore.text = actualScore.ToString();
+            PlayerPrefs.SetInt("HIGHSCORE", _scoreValue);
+			_highScore.text = _scoreValue.ToString();
         }
         else
         {
